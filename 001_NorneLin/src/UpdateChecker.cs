@@ -15,7 +15,8 @@ namespace NorneLin
         public bool CheckForUpdate(string myXMLfile, string myVersion)
         {
             bool ReturnVal = false;
-            string newVersion = "";
+            // Stays myVersion, so no update is reported, when the file lists no Program_Info.
+            string newVersion = myVersion;
 
             try
             {
@@ -36,6 +37,7 @@ namespace NorneLin
 
                 // Read the content.
                 string responseFromServer = reader.ReadToEnd();
+                response.Close();
 
                 //Create the XML document instance
                 XmlDocument Doc = new XmlDocument();
