@@ -73,7 +73,8 @@ namespace Yatzay.Tests
             return server.Prefixes.Single() + "pad.xml";
         }
 
-        // Answers every request with the same status and body until the listener is closed.
+        // Answers every request with the same status and body until the listener is closed, in
+        // HTTP/1.0 as Python's web server does: a response left open then holds its connection.
         private static HttpListener Serve(int status, string body)
         {
             HttpListener listener = new HttpListener();
