@@ -13,7 +13,7 @@ namespace Yatzay.Tests
         private const string Pad = "<XML_DIZ_INFO><Program_Info><Program_Name>Yatzay</Program_Name>"
             + "<Program_Version>1.2.0</Program_Version></Program_Info></XML_DIZ_INFO>";
 
-        #region "Jobs"
+        #region "Update checks"
         [Fact]
         public void AnswersWhetherTheListedVersionDiffers()
         {
